@@ -26,17 +26,17 @@ public class DiggableGrid{
 	}
 	public Vector3 RemovePosition(int i , int j){
 		// A cell can only be lowered while its depth is below the total depth.
-		if (Designer.GridDepth[i, j] < totalDpeth) {
+		if (Designer.GridDepth[j, i] < totalDpeth) {
 			Vector3 pos = getIJK (i, j);
 			// The cell is lowered only when nothing sits one step beneath it.
 			if (DiggingGrid.checkGridForHurdle (pos.x, pos.y - 1, pos.z) == null) {
 				Vector2[] quad = { new Vector2 (i, j) };
 				processVertices (quad);
-				Designer.GridDepth [i, j]++;
+				Designer.GridDepth [j, i]++;
 			}
 		}
 		// The result is laid out as x = j, y = depth, z = i.
-		return new Vector3 (j, Designer.GridDepth [i, j], i);
+		return new Vector3 (j, Designer.GridDepth [j, i], i);
 	}
 
 	public void processVertices(Vector2[] quads){

@@ -4,7 +4,7 @@ using System;
 public static class InternetChecker
 {
 	const bool allowCarrierDataNetwork = false;
-	const string pingAddress = "8.8.8.8"; // Google Public DNS server
+	static readonly string pingAddress = Environment.GetEnvironmentVariable("PING_ADDRESS") ?? "8.8.8.8"; // Google Public DNS server unless PING_ADDRESS names another
 	const float waitingTime = 300.0f;
 	
 	static Ping ping;

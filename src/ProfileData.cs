@@ -20,8 +20,8 @@ public class ProfileData : MonoBehaviour {
 	public WorldData[] worldData;
 	
 	public void Start(){
-		// Storage for two worlds; a selectedWorld.index outside 0 or 1 throws in SaveLevel.
-		worldData = new WorldData[2];
+		// One entry for each of two worlds; a selectedWorld.index outside 0 or 1 throws in SaveLevel.
+		worldData = new WorldData[]{ new WorldData(), new WorldData() };
 	}
 
 	public void Load(){

@@ -75,7 +75,7 @@ public class StoreGUI : MonoBehaviour {
 		{
 			GameStateManager.Instance.adMobScript.ProcessRequestBanner();
 		}
-		else if(GameStateManager.Instance.GUIManager.screenType == GUIManager.GUIScreenType.MainMenu)
+		else if(GameStateManager.Instance.GUIManager.screenType == GUIManager.GUIScreenType.StartScreen)
 		{
 			if(GameStateManager.Instance.adMobScript.bannerView != null)
 			{
