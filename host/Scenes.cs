@@ -140,7 +140,7 @@ public static class Scenes {
 		}
 	}
 
-	/// <summary>Sets the GUI items and rects that layout.txt names on this component.</summary>
+	/// <summary>Sets the GUI items (type, rect, caption also when disabled) and rects that layout.txt names on this component.</summary>
 	static void Lay(object owner) {
 		foreach (string line in layout) {
 			if (!line.StartsWith(owner.GetType().Name + ".")) continue;
@@ -157,7 +157,7 @@ public static class Scenes {
 			GUIItemData item = (GUIItemData)field.GetValue(target);
 			item.type = (GUIItemData.Type)Enum.Parse(typeof(GUIItemData.Type), words[1]);
 			item.rect = rect;
-			item.content.text = string.Join(" ", words, 6, words.Length - 6);
+			item.content.text = item.disabledContent.text = string.Join(" ", words, 6, words.Length - 6);
 		}
 	}
 
