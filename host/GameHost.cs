@@ -14,7 +14,14 @@ public static class GameHost {
 		Start();
 		Console.WriteLine(Help);
 		string line;
-		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null) Console.Write(Run(line));
+		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null) {
+			try {
+				Console.Write(Run(line));
+			}
+			catch (Exception e) {
+				Console.WriteLine("cannot do that now: " + e.Message);
+			}
+		}
 	}
 
 	/// <summary>Registers the scenes and loads the first one.</summary>

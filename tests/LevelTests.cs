@@ -258,9 +258,11 @@ public class LevelTests {
 	[Fact]
 	public void EscapeInALevelReturnsToTheStartScene() {
 		Play.ToGamePlay();
-		Play.Run("key Escape", "wait 0.5");
+		Play.Run("key Escape", "wait 0.5", "show");
 		Assert.Equal("startScene", Application.loadedLevelName);
 		Assert.Equal(GUIManager.GUIScreenType.LevelSelectionScreen, Play.Gsm.GUIManager.screenType);
+		Assert.Single(GUI.Drawn.FindAll(l => l.Contains("Select a Level")));
+		Assert.False(Play.Drawn("\"Play\""));
 		Assert.False(Engine.QuitRequested);
 	}
 

@@ -29,9 +29,11 @@ static class Play {
 		GameHost.Start();
 	}
 
+	/// <summary>Runs host commands; an error the game logged (an exception in a script, say) fails the test.</summary>
 	public static string Run(params string[] commands) {
 		StringBuilder output = new StringBuilder();
 		foreach (string c in commands) output.Append(GameHost.Run(c));
+		Assert.Empty(Engine.Errors);
 		return output.ToString();
 	}
 

@@ -141,7 +141,7 @@ namespace UnityEngine {
 		public Vector3 position { get { return worldPosition; } set { worldPosition = value; } }
 		public Quaternion rotation { get { return worldRotation; } set { worldRotation = value; } }
 		public Vector3 localScale { get { return scale; } set { scale = value; } }
-		public Vector3 eulerAngles { get { return worldRotation.eulerAngles; } set { worldRotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { get { return worldRotation.eulerAngles; } }
 		public Transform parent {
 			get { return parentTransform; }
 			set {
@@ -160,9 +160,7 @@ namespace UnityEngine {
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public sealed class AsyncOperation : YieldInstruction {
-		public bool isDone { get; internal set; }
-	}
+	public sealed class AsyncOperation : YieldInstruction {}
 	public sealed class Coroutine : YieldInstruction {
 		internal MonoBehaviour owner;
 		internal IEnumerator body;
