@@ -43,6 +43,7 @@ public class LevelTests {
 	[Fact]
 	public void CountdownRunsThreeTwoOneGoThenThePlayerCanDig() {
 		Play.ToTutorial();
+		NewCamera.cameraMode = 1;
 		Play.Run(Play.CloseTutorial);
 		Assert.Equal("3", Play.Gsm.GUIManager.label321.content.text);
 		Assert.True(Play.Gsm.GUIManager.shovelButton.disabled);
@@ -59,7 +60,7 @@ public class LevelTests {
 		Assert.False(Play.Gsm.GUIManager.shovelButton.disabled);
 		Play.Run("wait 2");
 		NewCamera camera = GameObject.Find("Camera").GetComponent<NewCamera>();
-		Assert.True((camera.transform.position - camera.camreaPositions[0].position).magnitude < 0.1f);
+		Assert.True((camera.transform.position - camera.camreaPositions[1].position).magnitude < 0.1f);
 	}
 
 	[Fact]
