@@ -15,7 +15,7 @@ public class Controller : MonoBehaviour {
 		// Scale relative to a 1024x768 layout; for example, a 2048x1536 screen gives 2 and 2.
 		horizRatio=Screen.width/1024f;
 		vertRatio=Screen.height/768f;
-		TRSMatrix=Matrix4x4.TRS (Vector3.one, Quaternion.identity, new Vector3 (horizRatio, vertRatio, 1));
+		TRSMatrix=Matrix4x4.TRS (Vector3.zero, Quaternion.identity, new Vector3 (horizRatio, vertRatio, 1));
 	}
 
 

@@ -197,8 +197,8 @@ public class Designer : MonoBehaviour
         // State above the dug layer
         topLayer = new GameObject();
         MeshFilter meshFilter = topLayer.AddComponent<MeshFilter>();
-        // Both layers share the dug layer's mesh, so later edits to that mesh show up in all
-        // three.
+        // Reading .mesh gives the dug layer its own copy of the grid mesh as Grid2D built it, with
+        // UVs across the whole board; both layers start from that copy, not the rebuild below.
         meshFilter.sharedMesh = diggableObject.GetComponent<MeshFilter>().mesh;
         topLayer.AddComponent<MeshRenderer>();
         topLayer.transform.renderer.material = topLayerMaterial;

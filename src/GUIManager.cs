@@ -969,6 +969,7 @@ public class GUIManager : MonoBehaviour {
         startScreenHelpIcon.enable();
 
         worldIcon1.enable();
+        worldIcon2.enable();
         backIcon.enable();
 
         readyScreenGoButton.enable();

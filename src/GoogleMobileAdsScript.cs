@@ -12,8 +12,8 @@ public class GoogleMobileAdsScript : MonoBehaviour
     public GoogleMobileAdsScript() {}
 
     /// <summary>
-    /// Only runs when internetState is true. Each call builds a new BannerView and replaces the
-    /// field, and Show() is called right after LoadAd, before loading has finished.
+    /// Only runs when internetState is true. Each call destroys the previous BannerView and builds a
+    /// new one, and Show() is called right after LoadAd, before loading has finished.
     /// </summary>
     public void ProcessRequestBanner() {
         if (GameStateManager.Instance.internetState) {
@@ -26,6 +26,7 @@ public class GoogleMobileAdsScript : MonoBehaviour
     {
 
         string adUnitId = "YOUR_BANNER_AD_UNIT_ID";
+        if (bannerView != null) bannerView.Destroy();
         bannerView = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Bottom);
         bannerView.AdLoaded += HandleAdLoaded;
         bannerView.AdFailedToLoad += HandleAdFailedToLoad;
@@ -42,13 +43,14 @@ public class GoogleMobileAdsScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Each call creates a new InterstitialAd and overwrites the field. That ad shows itself once
+    /// Each call destroys the previous InterstitialAd and creates a new one. That ad shows itself once
     /// loaded, through HandleInterstitialLoaded.
     /// </summary>
     private void RequestInterstitial()
     {
 
         string adUnitId = "YOUR_INTERSTITIAL_AD_UNIT_ID";
+        if (interstitial != null) interstitial.Destroy();
         interstitial = new InterstitialAd(adUnitId);
         interstitial.AdLoaded += HandleInterstitialLoaded;
         interstitial.AdFailedToLoad += HandleInterstitialFailedToLoad;

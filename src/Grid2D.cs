@@ -101,7 +101,7 @@ public class Grid2D{
 		ctr = 0;
 		for(float i = 0; i < resj; i ++){
 			for(float j = 0; j < resi; j ++){
-				_uvs[ctr++] = new Vector2(i/(resi - 1), j/(resj - 1));
+				_uvs[ctr++] = new Vector2(j/(resi - 1), i/(resj - 1));
 			}
 		}
 		

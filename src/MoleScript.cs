@@ -60,9 +60,8 @@ public class MoleScript : MonoBehaviour
                 yield break;
             }
                                        
-            // The int Range excludes its upper bound, so the last gold entry is never picked while
-            // more than one remains; with one entry, index 0 is chosen.
-            int goldIndex = Random.Range(0, designer.goldData.Count - 1);
+            // The int Range excludes its upper bound, so every gold entry can be picked.
+            int goldIndex = Random.Range(0, designer.goldData.Count);
             
             Designer.CollectableData g = designer.goldData[goldIndex];
 

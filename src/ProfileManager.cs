@@ -56,6 +56,7 @@ public class ProfileManager
             currentProfile.userName = name;
 
             trans.parent = parent;
+            lastActiveProfile = profiles.Count;
             profiles.Add(currentProfile);
             return 1;
         }
@@ -90,6 +91,7 @@ public class ProfileManager
             // until it is cleared below.
             GameObject.Destroy(pd.gameObject);
         }
+        profiles.Clear();
         currentProfile = null;
 
         lastActiveProfile = PlayerPrefs.GetInt("lastActiveProfile");
@@ -97,10 +99,6 @@ public class ProfileManager
 
         if (playerCount > 0)
         {
-
-            // The list is cleared only when a count is saved, so with none saved it keeps
-            // references to the objects just destroyed.
-            profiles.Clear();
 
             for (int i = 0; i < playerCount; i++)
             {
@@ -162,5 +160,6 @@ public class ProfileManager
         // Wipes every PlayerPrefs key, including ones that do not belong to any profile.
         PlayerPrefs.DeleteAll();
         lastActiveProfile = -1;
+        currentProfile = null;
     }
 }

@@ -79,7 +79,6 @@ public class TextLabel{
 			if(TextToDisplay.Contains("<")){
 				int i = TextToDisplay.IndexOf("<");
 				TextToDisplay = Text.Substring(0, i);
-				toVal--;
 				pause = true;
 				p = pauseTime;
 				return;

@@ -15,7 +15,7 @@ public static class Utils {
 		float x = (Screen.width/1024f);
 		float y = (Screen.height/768f);
 		
-		TRSMatrix = Matrix4x4.TRS(Vector3.one, Quaternion.identity, new Vector3(x, y, 1));
+		TRSMatrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, new Vector3(x, y, 1));
 	}
 	
 	public static void CreateArray<T>(out T[][] array, int m, int n){
@@ -330,7 +330,7 @@ public static class Utils {
 		return val;
 	}
 	
-	public static void SplinePoint(int[] u, int n, int t, float v, Vector3[] control, Vector3 output){
+	public static void SplinePoint(int[] u, int n, int t, float v, Vector3[] control, out Vector3 output){
 		output.x = 0;
 		output.y = 0;
 		output.z = 0;
@@ -463,7 +463,7 @@ public static class Utils {
 	/// Projects a and b onto the plane through the origin with this normal; true when the step from
 	/// a to b points along direction.
 	/// </summary>
-	static bool CheckProjectionHelper(Vector3 a, Vector3 b, Vector3 normal, Vector2 direction){
+	static bool CheckProjectionHelper(Vector3 a, Vector3 b, Vector3 normal, Vector3 direction){
 		Plane refPlane = new Plane(
 			normal, Vector3.zero
 		);

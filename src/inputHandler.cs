@@ -153,8 +153,9 @@ public class inputHandler : MonoBehaviour
 			Vector3 pos1 = t1.position;
 			Vector3 pos2 = t2.position;
 			float currDistance = Vector3.Distance(pos1, pos2);
+			if(t1.phase == TouchPhase.Began || t2.phase == TouchPhase.Began) prevDistance = currDistance;
 			// ZoomDelta is the change in finger distance, for example 300 to 320 pixels gives +20.
-			// prevDistance moves only when both fingers moved.
+			// prevDistance starts at a new finger's distance and then moves only when both moved.
 			ZoomDelta = currDistance- prevDistance;	
 			
 			if(t1.phase == TouchPhase.Moved && t2.phase == TouchPhase.Moved){

@@ -28,6 +28,7 @@ public class LevelTests {
 		Assert.Equal(11, board.goldData.Count);
 		Assert.True(Designer.collectableList.TrueForAll(c => c.obj.activeInHierarchy));
 		Assert.Equal(9, Play.Gsm.levelObjective);
+		Assert.All(GameObject.Find("XY").GetComponent<MeshFilter>().sharedMesh.uv, uv => Assert.True(uv.x <= 1f && uv.y <= 1f));
 	}
 
 	[Fact]

@@ -160,8 +160,15 @@ public class StartTests {
 		profiles.LoadProfiles();
 		Assert.Equal(new[] { "test", "p1", "p3", "p4" }, profiles.profiles.ConvertAll(p => p.userName));
 		Assert.Null(profiles.GetCurrentProfile());
+		Assert.Equal(1, profiles.CreateNew("p5"));
+		profiles.SaveProfiles();
+		profiles.LoadProfiles();
+		Assert.Equal("p5", profiles.GetCurrentProfile().userName);
 		profiles.DeleteAll();
 		Assert.Empty(profiles.profiles);
 		Assert.False(PlayerPrefs.HasKey("profileCount"));
+		profiles.CreateNew("p6");
+		profiles.LoadProfiles();
+		Assert.Empty(profiles.profiles);
 	}
 }

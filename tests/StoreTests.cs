@@ -40,6 +40,7 @@ public class StoreTests {
 		Assert.False(Play.Gsm.GUIManager.storeGUI.gameObject.activeSelf);
 		Assert.False(Play.Gsm.GUIManager.showingStore);
 		Assert.False(Play.Gsm.GUIManager.startScreenPlayButton.disabled);
+		Assert.False(Play.Gsm.GUIManager.worldIcon2.disabled);
 	}
 
 	[Fact]
@@ -47,6 +48,10 @@ public class StoreTests {
 		Play.ToStartScreen();
 		Assert.False(Play.Gsm.adMobScript.bannerView.Visible);
 		Play.Run(Play.PlayButton);
+		Assert.True(Play.Gsm.adMobScript.bannerView.Visible);
+		GoogleMobileAds.Api.BannerView first = Play.Gsm.adMobScript.bannerView;
+		Play.Gsm.adMobScript.ProcessRequestBanner();
+		Assert.False(first.Visible);
 		Assert.True(Play.Gsm.adMobScript.bannerView.Visible);
 		Play.Run(Play.World1, Play.Level(1), "wait 2");
 		Assert.False(Play.Gsm.adMobScript.bannerView.Visible);
