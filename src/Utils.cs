@@ -479,7 +479,7 @@ public static class Utils {
 		Vector3 intersection2 = r.GetPoint(enter);
 		
 		Vector3 tmp = (intersection2 - intersection1).normalized;
-		return Approximately(Vector3.Dot(tmp, (Vector3)direction), 1f);
+		return Approximately(Vector3.Dot(tmp, direction), 1f);
 	}
 	
 	//using project the obj-up vector check two poins
