@@ -117,7 +117,7 @@ public class MoleScript : MonoBehaviour
 
             designer.levelSpecific.moleGoldCount++;
             // Progress is a percentage; for example 3 of an objective of 10 gives 30.
-            MonoSingleton<GameStateManager>.Instance.updateMoleProgress(((float)designer.levelSpecific.moleGoldCount / (float)MonoSingleton<GameStateManager>.Instance.levelObjective) * 100);
+            MonoSingleton<GameStateManager>.Instance.updateMoleProgress(((float)designer.levelSpecific.moleGoldCount / MonoSingleton<GameStateManager>.Instance.levelObjective) * 100);
             // This runs after the increment so that the final piece can trigger the win check.
             designer.levelSpecific.CheckWinner();
 
