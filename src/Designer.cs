@@ -450,24 +450,24 @@ public class Designer : MonoBehaviour
         // Sanity check
         if (collectableObject.obj != null)
         {
-            Vector3 scale = collectableObject.obj.transform.position;
+            Vector3 objPos = collectableObject.obj.transform.position;
 
             // Set the indices in invalid grid positions to max
             if (collectableObject.position.x >= dimX)
             {
-                scale = new Vector3(dimX * sizeScale, scale.y, scale.z);
+                objPos = new Vector3(dimX * sizeScale, objPos.y, objPos.z);
                 collectableObject.position = new Vector3(dimX - 1, collectableObject.position.y, collectableObject.position.z);
             }
 
             if (collectableObject.position.y > dimY)
             {
-                scale = new Vector3(scale.x, dimY * sizeScale, scale.z);
+                objPos = new Vector3(objPos.x, dimY * sizeScale, objPos.z);
                 collectableObject.position = new Vector3(collectableObject.position.x, dimY, collectableObject.position.z);
             }
 
             if (collectableObject.position.z >= dimZ)
             {
-                scale = new Vector3(scale.x, scale.y, dimZ * sizeScale);
+                objPos = new Vector3(objPos.x, objPos.y, dimZ * sizeScale);
                 collectableObject.position = new Vector3(collectableObject.position.x, collectableObject.position.y, dimZ - 1);
             }
 

@@ -65,7 +65,7 @@ public class MoleScript : MonoBehaviour
             
             Designer.CollectableData g = designer.goldData[goldIndex];
 
-            Vector3 _ppEnd = g.obj.transform.position;
+            Vector3 goldPos = g.obj.transform.position;
 
             mole.gameObject.SetActive(true);
             moleGameplayAnimator.SetBool("Digging", true);
@@ -82,7 +82,7 @@ public class MoleScript : MonoBehaviour
                 mole.transform.rotation = Quaternion.Euler(mole.transform.eulerAngles.x, 0, mole.transform.eulerAngles.z);
             }
 
-            molePos = new Vector3(_ppEnd.x, _ppEnd.y + 0.2f,_ppEnd.z);
+            molePos = new Vector3(goldPos.x, goldPos.y + 0.2f,goldPos.z);
 
             // Starts the mole twice its half-height below the target, so it rises into view.
             mole.transform.position = new Vector3(molePos.x, molePos.y - (moleObj.renderer.bounds.extents.y * 2), molePos.z);
@@ -111,7 +111,7 @@ public class MoleScript : MonoBehaviour
 
             MonoSingleton<GameStateManager>.Instance.soundManager.PlaySingleShot(MonoSingleton<GameStateManager>.Instance.soundManager.gold);
 
-            Vector3 particlePos = new Vector3(_ppEnd.x, _ppEnd.y + 0.1f, _ppEnd.z);
+            Vector3 particlePos = new Vector3(goldPos.x, goldPos.y + 0.1f, goldPos.z);
             MonoSingleton<GameStateManager>.Instance.inputHandler.dg.showDustParticles(particlePos, designer.levelSpecific.diggingParticles, designer.levelSpecific.poolDustParticles);
             Instantiate(designer.levelSpecific.goldDustParticles, new Vector3(particlePos.x, particlePos.y, particlePos.z), Quaternion.identity);
 
