@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Level files, the popup list and the geometry helpers: jobs 23, 25 and 27.</summary>
+/// <summary>Level files, the popup list and the geometry helpers.</summary>
 public class CodeTests {
 	static string NewFolder() {
 		Play.Start();

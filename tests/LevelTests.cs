@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Level 1 played from the host: jobs 8-17, 21 and 26.</summary>
+/// <summary>Level 1 played from the host.</summary>
 public class LevelTests {
 	/// <summary>Cells of level 1 and the depth that exposes gold there; nine of them reach the objective.</summary>
 	static readonly int[][] gold = { new[] { 1, 11, 1 }, new[] { 12, 0, 2 }, new[] { 13, 15, 2 }, new[] { 6, 15, 2 }, new[] { 8, 0, 2 }, new[] { 0, 0, 2 }, new[] { 10, 8, 2 }, new[] { 11, 11, 2 }, new[] { 9, 12, 3 } };

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The splash and the start scene: jobs 1-7, 21 and 22.</summary>
+/// <summary>The splash and the start scene.</summary>
 public class StartTests {
 	[Fact]
 	public void SplashScalesTheLogoShowsLoadingThenLoadsTheStartScene() {

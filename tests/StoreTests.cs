@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The store, ads and analytics: jobs 18-20.</summary>
+/// <summary>The store, ads and analytics.</summary>
 public class StoreTests {
 	const string BuyFiveSticks = "click 580 188", BuyGoldPack = "click 580 472", Ok = "click 512 435";
 
