@@ -4,7 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Threading.Tasks;
+using System.Threading;
 
 namespace UnityEngine {
 	/// <summary>Int and string keys, written to persistentDataPath/PlayerPrefs.txt on each change.</summary>
@@ -79,7 +79,8 @@ namespace UnityEngine {
 	public sealed class Ping {
 		volatile bool done;
 		public Ping(string address) {
-			Task.Run(() => {
+			// Its own thread, as Unity's ping runs off the main thread, so a busy thread pool can't hold it back.
+			new Thread(() => {
 				try {
 					using (System.Net.NetworkInformation.Ping ping = new System.Net.NetworkInformation.Ping()) {
 						done = ping.Send(address, 2000).Status == System.Net.NetworkInformation.IPStatus.Success;
@@ -87,7 +88,7 @@ namespace UnityEngine {
 				}
 				catch (Exception) {
 				}
-			});
+			}) { IsBackground = true }.Start();
 		}
 		public bool isDone { get { return done; } }
 	}
